@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Volo.Abp;
+using Volo.Abp.Data;
+using Volo.Abp.Domain.Repositories;
+using Volo.Abp.MultiTenancy;
+using Zalvotia.Ics.Uwb.Clients;
+using Zalvotia.Ics.Uwb.EntityFrameworkCore;
+using Zalvotia.Ics.Uwb.Enums;
+using Zalvotia.Ics.Uwb.Example;
+using Zalvotia.Ics.Uwb.Records;
+
+using var application = await AbpApplicationFactory.CreateAsync<UwbExampleModule>();
+await application.InitializeAsync();
+T Get<T>() where T : notnull => application.ServiceProvider.CreateScope().ServiceProvider.GetRequiredService<T>();
+IUwbClientRepository Clients() => Get<IUwbClientRepository>();
+IUwbClientNodeRepository Nodes() => Get<IUwbClientNodeRepository>();
+var tenant = Get<CurrentTenant>();
+Guid tenantA = Guid.NewGuid(), tenantB = Guid.NewGuid(), alice = Guid.NewGuid(), bob = Guid.NewGuid();
+string Who(Guid? id) => id == alice ? "alice" : id == bob ? "bob" : id == tenantA ? "A" : id == tenantB ? "B" : "none";
+
+Console.WriteLine($"1. repositories: {Nodes().GetType().Name}, {Get<IRepository<UwbRecord, Guid>>().GetType().Name}");
+foreach (var type in Get<UwbDbContext>().Model.GetEntityTypes())
+{
+    Console.WriteLine($"2. table {type.GetTableName()}, indexes: {string.Join(" ", type.GetIndexes().Select(x => x.Properties[0].Name))}");
+}
+
+tenant.Id = tenantA;
+var deviceA = await Clients().InsertAsync(new UwbClient(Guid.NewGuid(), tenantA, "UWB-A"), true);
+tenant.Id = tenantB;
+var deviceB = await Clients().InsertAsync(new UwbClient(Guid.NewGuid(), tenantB, "UWB-B"), true);
+Console.WriteLine($"3. in tenant B, UWB-A: tenant {Who((await Clients().GetAsync("UWB-A")).TenantId)}, UWB-X: {(await Clients().GetAsync("UWB-X"))?.Code ?? "null"}");
+
+UwbClientNode Node(Guid clientId, string code, Guid? employeeId) => new(Guid.NewGuid(), tenant.Id, code, "", "", "", clientId, employeeId,
+    UwbClientNodeType.Tag, Guid.Empty, UwbClientNodeModelType.TAG, new ExtraPropertyDictionary());
+async Task<string> NodesOfA() => string.Join(", ", (await Nodes().GetListAsync(x => x.ClientId == deviceA.Id)).OrderBy(x => x.Code).Select(x => $"{x.Code}:{Who(x.EmployeeId)}"));
+
+tenant.Id = tenantA;
+var t1 = await Nodes().InsertAsync(Node(deviceA.Id, "T1", alice), true);
+await Nodes().InsertAsync(Node(deviceA.Id, "T2", alice), true);
+Console.WriteLine($"4. T1, T2 for alice: {await NodesOfA()}");
+try
+{
+    await Nodes().InsertAsync(Node(deviceA.Id, "T1", null), true);
+}
+catch (UserFriendlyException exception)
+{
+    Console.WriteLine($"4. T1 again: {exception.Message}");
+}
+Console.WriteLine($"4. T1 on UWB-B: {(await Nodes().InsertAsync(Node(deviceB.Id, "T1", null), true)).Code}");
+
+t1.EmployeeId = alice;
+await Nodes().UpdateAsync(t1, true);
+Console.WriteLine($"5. T1 to alice: {await NodesOfA()}");
+
+await Nodes().InsertOrUpdateAsync(deviceA.Id, "T2", bob, true);
+var t3 = await Nodes().InsertOrUpdateAsync(deviceA.Id, "T3", alice, true);
+Console.WriteLine($"6. T2 to bob, new T3 for alice: {await NodesOfA()}; T3: {t3.Type}/{t3.ModelType}, tenant {Who(t3.TenantId)}");
+
+tenant.Id = tenantB;
+Console.WriteLine($"7. in tenant B, UWB-A/T3: {(await Nodes().GetAsync("UWB-A", "T3"))?.Code}, UWB-X/T3: {(await Nodes().GetAsync("UWB-X", "T3"))?.Code ?? "null"}");
+
+tenant.Id = tenantA;
+await Get<IUwbRecordRepository>().InsertAsync(new UwbRecord(Guid.NewGuid(), tenantA, deviceA.Id, alice, new DateTime(2026, 12, 13, 8, 30, 0)), true);
+var record = (await Get<IUwbRecordRepository>().GetListAsync(x => x.ClientId == deviceA.Id)).Single();
+Console.WriteLine($"8. record: {Who(record.EmployeeId)} at {record.RecordTime:HH:mm}");
+
+var simulate = new UwbClientNodeSimulate(Guid.NewGuid());
+simulate.ExtraProperties["Code"] = "S1";
+await Get<IUwbClientNodeSimulateRepository>().InsertAsync(simulate, true);
+var simulates = await (await Get<IUwbClientNodeSimulateRepository>().WithDetailsAsync()).ToListAsync();
+Console.WriteLine($"9. simulated nodes: {string.Join(", ", simulates.Select(x => x.ExtraProperties["Code"]))}");

@@ -1,0 +1,8 @@
+using System;
+using Volo.Abp.Domain.Repositories;
+
+namespace Zalvotia.Ics.Uwb.Clients;
+
+public interface IUwbClientNodeSimulateRepository : IRepository<UwbClientNodeSimulate, Guid>
+{
+}

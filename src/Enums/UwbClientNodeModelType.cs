@@ -1,0 +1,6 @@
+namespace Zalvotia.Ics.Uwb.Enums;
+
+public enum UwbClientNodeModelType
+{
+    TAG
+}
