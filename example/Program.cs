@@ -19,8 +19,8 @@ T Get<T>() where T : notnull => application.ServiceProvider.CreateScope().Servic
 IUwbClientRepository Clients() => Get<IUwbClientRepository>();
 IUwbClientNodeRepository Nodes() => Get<IUwbClientNodeRepository>();
 var tenant = Get<CurrentTenant>();
-Guid tenantA = Guid.NewGuid(), tenantB = Guid.NewGuid(), alice = Guid.NewGuid(), bob = Guid.NewGuid();
-string Who(Guid? id) => id == alice ? "alice" : id == bob ? "bob" : id == tenantA ? "A" : id == tenantB ? "B" : "none";
+Guid tenantA = Guid.NewGuid(), alice = Guid.NewGuid(), bob = Guid.NewGuid();
+string Who(Guid? id) => id == alice ? "alice" : id == bob ? "bob" : id == tenantA ? "A" : "none";
 
 Console.WriteLine($"1. repositories: {Nodes().GetType().Name}, {Get<IRepository<UwbRecord, Guid>>().GetType().Name}");
 foreach (var type in Get<UwbDbContext>().Model.GetEntityTypes())
@@ -30,8 +30,8 @@ foreach (var type in Get<UwbDbContext>().Model.GetEntityTypes())
 
 tenant.Id = tenantA;
 var deviceA = await Clients().InsertAsync(new UwbClient(Guid.NewGuid(), tenantA, "UWB-A"), true);
-tenant.Id = tenantB;
-var deviceB = await Clients().InsertAsync(new UwbClient(Guid.NewGuid(), tenantB, "UWB-B"), true);
+tenant.Id = Guid.NewGuid();
+var deviceB = await Clients().InsertAsync(new UwbClient(Guid.NewGuid(), tenant.Id, "UWB-B"), true);
 Console.WriteLine($"3. in tenant B, UWB-A: tenant {Who((await Clients().GetAsync("UWB-A")).TenantId)}, UWB-X: {(await Clients().GetAsync("UWB-X"))?.Code ?? "null"}");
 
 UwbClientNode Node(Guid clientId, string code, Guid? employeeId) => new(Guid.NewGuid(), tenant.Id, code, "", "", "", clientId, employeeId,
@@ -60,7 +60,7 @@ await Nodes().InsertOrUpdateAsync(deviceA.Id, "T2", bob, true);
 var t3 = await Nodes().InsertOrUpdateAsync(deviceA.Id, "T3", alice, true);
 Console.WriteLine($"6. T2 to bob, new T3 for alice: {await NodesOfA()}; T3: {t3.Type}/{t3.ModelType}, tenant {Who(t3.TenantId)}");
 
-tenant.Id = tenantB;
+tenant.Id = deviceB.TenantId;
 Console.WriteLine($"7. in tenant B, UWB-A/T3: {(await Nodes().GetAsync("UWB-A", "T3"))?.Code}, UWB-X/T3: {(await Nodes().GetAsync("UWB-X", "T3"))?.Code ?? "null"}");
 
 tenant.Id = tenantA;
@@ -68,8 +68,6 @@ await Get<IUwbRecordRepository>().InsertAsync(new UwbRecord(Guid.NewGuid(), tena
 var record = (await Get<IUwbRecordRepository>().GetListAsync(x => x.ClientId == deviceA.Id)).Single();
 Console.WriteLine($"8. record: {Who(record.EmployeeId)} at {record.RecordTime:HH:mm}");
 
-var simulate = new UwbClientNodeSimulate(Guid.NewGuid());
-simulate.ExtraProperties["Code"] = "S1";
-await Get<IUwbClientNodeSimulateRepository>().InsertAsync(simulate, true);
+var simulate = await Get<IUwbClientNodeSimulateRepository>().InsertAsync(new UwbClientNodeSimulate(Guid.NewGuid()), true);
 var simulates = await (await Get<IUwbClientNodeSimulateRepository>().WithDetailsAsync()).ToListAsync();
-Console.WriteLine($"9. simulated nodes: {string.Join(", ", simulates.Select(x => x.ExtraProperties["Code"]))}");
+Console.WriteLine($"9. simulated nodes: {simulates.Count}, the stored one: {simulates.Single().Id == simulate.Id}");

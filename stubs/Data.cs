@@ -7,14 +7,9 @@ using Volo.Abp.DependencyInjection;
 
 namespace Volo.Abp.Data;
 
-public class ConnectionStringNameAttribute : Attribute
+public class ConnectionStringNameAttribute(string name) : Attribute
 {
-    public ConnectionStringNameAttribute(string name)
-    {
-        Name = name;
-    }
-
-    public string Name { get; }
+    public string Name { get; } = name;
 }
 
 public class ExtraPropertyDictionary : Dictionary<string, object?>

@@ -13,34 +13,26 @@ using Volo.Abp.MultiTenancy;
 
 namespace Volo.Abp.Domain.Repositories.EntityFrameworkCore;
 
-public class EfCoreRepository<TDbContext, TEntity, TKey> : IRepository<TEntity, TKey>
+public class EfCoreRepository<TDbContext, TEntity, TKey>(IDbContextProvider<TDbContext> dbContextProvider) : IRepository<TEntity, TKey>
     where TDbContext : IEfCoreDbContext
     where TEntity : class
 {
-    private readonly IDbContextProvider<TDbContext> _dbContextProvider;
-
-    public EfCoreRepository(IDbContextProvider<TDbContext> dbContextProvider)
-    {
-        _dbContextProvider = dbContextProvider;
-    }
-
     protected GuidGenerator GuidGenerator { get; } = new();
 
     protected AsyncQueryableExecuter AsyncExecuter { get; } = new();
 
-    protected CurrentTenant CurrentTenant => _dbContextProvider.ServiceProvider.GetRequiredService<CurrentTenant>();
+    protected CurrentTenant CurrentTenant => dbContextProvider.ServiceProvider.GetRequiredService<CurrentTenant>();
 
-    protected DataFilter DataFilter => _dbContextProvider.ServiceProvider.GetRequiredService<DataFilter>();
+    protected DataFilter DataFilter => dbContextProvider.ServiceProvider.GetRequiredService<DataFilter>();
 
-    public async Task<IQueryable<TEntity>> GetQueryableAsync() => (await _dbContextProvider.GetDbContextAsync()).Set<TEntity>();
+    public async Task<IQueryable<TEntity>> GetQueryableAsync() => (await dbContextProvider.GetDbContextAsync()).Set<TEntity>();
 
     public virtual Task<IQueryable<TEntity>> WithDetailsAsync() => GetQueryableAsync();
 
     public virtual async Task<TEntity> InsertAsync(TEntity entity, bool autoSave = false, CancellationToken cancellationToken = default)
     {
-        var dbContext = await _dbContextProvider.GetDbContextAsync();
-        await dbContext.Set<TEntity>().AddAsync(entity, cancellationToken);
-        await SaveChangesAsync(dbContext, autoSave, cancellationToken);
+        await (await dbContextProvider.GetDbContextAsync()).Set<TEntity>().AddAsync(entity, cancellationToken);
+        await SaveChangesAsync(autoSave, cancellationToken);
         return entity;
     }
 
@@ -52,10 +44,9 @@ public class EfCoreRepository<TDbContext, TEntity, TKey> : IRepository<TEntity, 
 
     public async Task UpdateManyAsync(IEnumerable<TEntity> entities, bool autoSave = false, CancellationToken cancellationToken = default)
     {
-        var dbContext = await _dbContextProvider.GetDbContextAsync();
-        var dbSet = dbContext.Set<TEntity>();
+        var dbSet = (await dbContextProvider.GetDbContextAsync()).Set<TEntity>();
         dbSet.UpdateRange(entities.Where(x => dbSet.Entry(x).State == EntityState.Detached));
-        await SaveChangesAsync(dbContext, autoSave, cancellationToken);
+        await SaveChangesAsync(autoSave, cancellationToken);
     }
 
     public async Task<List<TEntity>> GetListAsync(Expression<Func<TEntity, bool>> predicate) =>
@@ -70,11 +61,11 @@ public class EfCoreRepository<TDbContext, TEntity, TKey> : IRepository<TEntity, 
 
     public async Task<bool> AnyAsync(Expression<Func<TEntity, bool>> predicate) => await (await GetQueryableAsync()).AnyAsync(predicate);
 
-    private static async Task SaveChangesAsync(TDbContext dbContext, bool autoSave, CancellationToken cancellationToken)
+    private async Task SaveChangesAsync(bool autoSave, CancellationToken cancellationToken)
     {
         if (autoSave)
         {
-            await dbContext.SaveChangesAsync(cancellationToken);
+            await (await dbContextProvider.GetDbContextAsync()).SaveChangesAsync(cancellationToken);
         }
     }
 }

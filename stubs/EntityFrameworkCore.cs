@@ -20,14 +20,9 @@ public interface IEfCoreDbContext
     Task<int> SaveChangesAsync(CancellationToken cancellationToken = default);
 }
 
-public abstract class AbpDbContext<TDbContext> : DbContext, IEfCoreDbContext
+public abstract class AbpDbContext<TDbContext>(DbContextOptions<TDbContext> options) : DbContext(options), IEfCoreDbContext
     where TDbContext : DbContext
 {
-    protected AbpDbContext(DbContextOptions<TDbContext> options)
-        : base(options)
-    {
-    }
-
     public IServiceProvider ServiceProvider { get; set; } = null!;
 
     protected bool IsMultiTenantFilterEnabled => ServiceProvider.GetRequiredService<DataFilter>().IsEnabled<IMultiTenant>();
@@ -54,15 +49,10 @@ public interface IDbContextProvider<TDbContext>
     Task<TDbContext> GetDbContextAsync();
 }
 
-public class DbContextProvider<TDbContext> : IDbContextProvider<TDbContext>
+public class DbContextProvider<TDbContext>(IServiceProvider serviceProvider) : IDbContextProvider<TDbContext>
     where TDbContext : notnull
 {
-    public DbContextProvider(IServiceProvider serviceProvider)
-    {
-        ServiceProvider = serviceProvider;
-    }
-
-    public IServiceProvider ServiceProvider { get; }
+    public IServiceProvider ServiceProvider { get; } = serviceProvider;
 
     public Task<TDbContext> GetDbContextAsync() => Task.FromResult(ServiceProvider.GetRequiredService<TDbContext>());
 }
@@ -75,22 +65,17 @@ public class AbpEntityFrameworkCoreModule : AbpModule
     }
 }
 
-public class AbpDbContextRegistrationOptions
+public static class AbpEfCoreServiceCollectionExtensions
 {
-    public required IServiceCollection Services { get; init; }
-
-    public void AddRepository<TEntity, TRepository>()
+    public static void AddRepository<TEntity, TRepository>(this IServiceCollection services)
     {
         foreach (var repositoryInterface in typeof(TRepository).GetInterfaces())
         {
-            Services.AddTransient(repositoryInterface, typeof(TRepository));
+            services.AddTransient(repositoryInterface, typeof(TRepository));
         }
     }
-}
 
-public static class AbpEfCoreServiceCollectionExtensions
-{
-    public static void AddAbpDbContext<TDbContext>(this IServiceCollection services, Action<AbpDbContextRegistrationOptions> optionsBuilder)
+    public static void AddAbpDbContext<TDbContext>(this IServiceCollection services, Action<IServiceCollection> optionsBuilder)
         where TDbContext : AbpDbContext<TDbContext>
     {
         services.AddScoped(serviceProvider =>
@@ -103,6 +88,6 @@ public static class AbpEfCoreServiceCollectionExtensions
         {
             services.AddScoped(dbContextInterface, serviceProvider => serviceProvider.GetRequiredService<TDbContext>());
         }
-        optionsBuilder(new AbpDbContextRegistrationOptions { Services = services });
+        optionsBuilder(services);
     }
 }

@@ -6,17 +6,11 @@ using Volo.Abp.Data;
 
 namespace Volo.Abp.EntityFrameworkCore.Modeling;
 
-public class AbpModelBuilderConfigurationOptions
+public class AbpModelBuilderConfigurationOptions(string? tablePrefix, string? schema)
 {
-    public AbpModelBuilderConfigurationOptions(string? tablePrefix, string? schema)
-    {
-        TablePrefix = tablePrefix;
-        Schema = schema;
-    }
+    public string? TablePrefix { get; set; } = tablePrefix;
 
-    public string? TablePrefix { get; set; }
-
-    public string? Schema { get; set; }
+    public string? Schema { get; set; } = schema;
 }
 
 public static class AbpEntityTypeBuilderExtensions
