@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Microsoft.Extensions.DependencyInjection;
 using Volo.Abp;
 using Volo.Abp.Data;
@@ -13,7 +12,6 @@ namespace Zalvotia.Ics.Uwb.Tests;
 public abstract class UwbTestBase : IDisposable
 {
     private readonly IAbpApplicationWithInternalServiceProvider _application = AbpApplicationFactory.Create<UwbExampleModule>();
-    private readonly List<IServiceScope> _scopes = new();
 
     protected UwbTestBase()
     {
@@ -23,18 +21,10 @@ public abstract class UwbTestBase : IDisposable
     protected CurrentTenant CurrentTenant => GetRequiredService<CurrentTenant>();
 
     // A new scope each time, so what is read back comes from the database.
-    protected T GetRequiredService<T>() where T : notnull
-    {
-        _scopes.Add(_application.ServiceProvider.CreateScope());
-        return _scopes[^1].ServiceProvider.GetRequiredService<T>();
-    }
+    protected T GetRequiredService<T>() where T : notnull => _application.ServiceProvider.CreateScope().ServiceProvider.GetRequiredService<T>();
 
-    protected static UwbClientNode NewNode(Guid clientId, string code, Guid? employeeId) => new(Guid.NewGuid(), null, code, "", "", "",
+    protected UwbClientNode NewNode(Guid clientId, string code, Guid? employeeId) => new(Guid.NewGuid(), CurrentTenant.Id, code, "", "", "",
         clientId, employeeId, UwbClientNodeType.Tag, Guid.Empty, UwbClientNodeModelType.TAG, new ExtraPropertyDictionary());
 
-    public void Dispose()
-    {
-        _scopes.ForEach(x => x.Dispose());
-        _application.Dispose();
-    }
+    public void Dispose() => _application.Dispose();
 }
