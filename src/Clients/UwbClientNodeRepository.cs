@@ -39,12 +39,7 @@ public class UwbClientNodeRepository : EfCoreRepository<IUwbDbContext, UwbClient
     public override async Task<UwbClientNode> InsertAsync(UwbClientNode entity, bool autoSave = false,
         CancellationToken cancellationToken = default)
     {
-        // Leaving out the entity's own Id keeps a retried insert of the same node from clashing
-        // with itself.
-        if (await this.AnyAsync(x => x.Id != entity.Id && x.ClientId == entity.ClientId && x.Code == entity.Code))
-        {
-            throw new UserFriendlyException(message: L["CreateUwbClientNodeCodeBeOccupied", entity.Code]);
-        }
+        await CheckCodeAsync(entity);
         //自动情况重复绑定的绑定员工
         await ClearEmployeeIdAsync(entity.Id,entity.ClientId,entity.EmployeeId,autoSave,cancellationToken);
         return await base.InsertAsync(entity, autoSave, cancellationToken);
@@ -53,10 +48,19 @@ public class UwbClientNodeRepository : EfCoreRepository<IUwbDbContext, UwbClient
     public override async Task<UwbClientNode> UpdateAsync(UwbClientNode entity, bool autoSave = false,
         CancellationToken cancellationToken = default)
     {
-        // Updates do not check the code again, so a code changed here can clash with another node
-        // on the same client.
+        await CheckCodeAsync(entity);
         await ClearEmployeeIdAsync(entity.Id,entity.ClientId,entity.EmployeeId,autoSave,cancellationToken);
         return await base.UpdateAsync(entity, autoSave, cancellationToken);
+    }
+
+    protected virtual async Task CheckCodeAsync(UwbClientNode entity)
+    {
+        // Leaving out the entity's own Id keeps a retried insert, or an update, of the same node from
+        // clashing with itself.
+        if (await this.AnyAsync(x => x.Id != entity.Id && x.ClientId == entity.ClientId && x.Code == entity.Code))
+        {
+            throw new UserFriendlyException(message: L["CreateUwbClientNodeCodeBeOccupied", entity.Code]);
+        }
     }
 
     protected virtual async Task ClearEmployeeIdAsync(Guid id,Guid clientId, Guid? employeeId, bool autoSave = false,

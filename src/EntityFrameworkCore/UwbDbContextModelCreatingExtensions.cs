@@ -54,9 +54,7 @@ public static class UwbDbContextModelCreatingExtensions
         
         builder.Entity<UwbClientNodeSimulate>(b =>
         {
-            // This table takes the prefix and schema from UwbDbProperties directly, so
-            // optionsAction does not change it the way it changes the other three tables.
-            b.ToTable(UwbDbProperties.DbTablePrefix + "UwbClientNodeSimulates", UwbDbProperties.DbSchema);
+            b.ToTable(options.TablePrefix + "UwbClientNodeSimulates", options.Schema);
             b.ConfigureByConvention(); //auto configure for the base class props
         });
     }

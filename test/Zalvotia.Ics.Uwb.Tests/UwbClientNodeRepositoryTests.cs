@@ -40,6 +40,16 @@ public class UwbClientNodeRepositoryTests : UwbTestBase
     }
 
     [Fact]
+    public async Task UpdateAsync_refuses_a_code_that_another_node_of_the_client_holds()
+    {
+        await Nodes.InsertAsync(NewNode(_clientId, "T1", null), true);
+        var node = await Nodes.InsertAsync(NewNode(_clientId, "T2", null), true);
+        node.Code = "T1";
+        var exception = await Assert.ThrowsAsync<UserFriendlyException>(() => Nodes.UpdateAsync(node, true));
+        Assert.Contains("T1", exception.Message);
+    }
+
+    [Fact]
     public async Task UpdateAsync_leaves_the_node_itself_out_so_its_code_and_employee_stay()
     {
         var node = await Nodes.InsertAsync(NewNode(_clientId, "T1", _employeeId), true);

@@ -35,6 +35,14 @@ public class UwbEntityFrameworkCoreModuleTests : UwbTestBase
     }
 
     [Fact]
+    public void ConfigureUwb_gives_every_table_the_prefix_set_through_optionsAction()
+    {
+        var builder = new ModelBuilder();
+        builder.ConfigureUwb(x => x.TablePrefix = "Test");
+        Assert.All(builder.Model.GetEntityTypes(), x => Assert.StartsWith("TestUwb", x.GetTableName()));
+    }
+
+    [Fact]
     public async Task GetAsync_finds_the_client_by_device_number_in_any_tenant()
     {
         var client = await Clients.InsertAsync(new UwbClient(Guid.NewGuid(), Guid.NewGuid(), "D1"), true);
