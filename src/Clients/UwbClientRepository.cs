@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using System.Threading.Tasks;
 using Zalvotia.Ics.Uwb.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore;
@@ -24,9 +23,8 @@ namespace Zalvotia.Ics.Uwb.Clients
             using (DataFilter.Disable<IMultiTenant>())
             {
                 // Returns null rather than throwing when no client has this code; if several
-                // match, which one comes back is not defined. The second argument asks for related
-                // details to be included.
-                return await FindAsync(x => x.Code == code, true, default(CancellationToken));
+                // match, which one comes back is not defined.
+                return await FindAsync(x => x.Code == code);
             }
         }
     }
