@@ -24,8 +24,6 @@ namespace Zalvotia.Ics.Uwb.Clients
 
         public async override Task<IQueryable<UwbClientNodeSimulate>> WithDetailsAsync()
         {
-            // IncludeDetails is an extension that is not shown here; passing true asks it to add
-            // the related data to the query.
             return (await GetQueryableAsync()).IncludeDetails(true);
         }
     }
